@@ -93,6 +93,7 @@ namespace Particles
             RectTransformParticleNew.localPosition = new Vector3(Global.PositionCurrentDot.x, Global.PositionCurrentDot.y, 0);
             if (Global.MustPlayParticleNew)
             {
+                ParticleSystemParticleNew.Play();
                 Global.MustPlayParticleNew = false;
             }
             TimerInterstitial +=  Time.deltaTime;
