@@ -13,7 +13,7 @@ namespace Example
 {
     public class Player
     {
-        public const string Usage = "commands: press X Y | release | restart | wait S";
+        private const string Usage = "commands: press X Y | release | restart | wait S";
         private List<GameObject> Prefabs = new List<GameObject>();
         private HashSet<MonoBehaviour> Started = new HashSet<MonoBehaviour>();
 

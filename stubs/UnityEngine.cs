@@ -16,7 +16,7 @@ namespace UnityEngine
             GameObject Clone = new GameObject(original.name + "(Clone)");
             foreach (Component Component in original.Components)
             {
-                Clone.Attach(Component.CopyFor(Clone));
+                Clone.Attach(Component.Copy());
             }
             Clone.transform.localPosition = position;
             Clone.transform.localRotation = rotation;
@@ -89,11 +89,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        internal Component CopyFor(GameObject Owner)
+        internal Component Copy()
         {
-            Component Copy = (Component)MemberwiseClone();
-            Copy.gameObject = Owner;
-            return Copy;
+            return (Component)MemberwiseClone();
         }
     }
 
