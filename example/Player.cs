@@ -26,6 +26,8 @@ namespace Example
             Prefabs.Clear();
             Started.Clear();
             Input.IsMouseButtonHeld = false;
+            Screen.width = 800;
+            Screen.height = 1280;
 
             GameObject MainCamera = new GameObject("Main Camera");
             MainCamera.AddComponent<Camera>();

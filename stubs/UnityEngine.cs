@@ -238,6 +238,13 @@ namespace UnityEngine
         }
     }
 
+    public static class Screen
+    {
+        // set by the example player when it loads the scene
+        public static int width;
+        public static int height;
+    }
+
     public static class Time
     {
         // set by the example player each frame

@@ -62,6 +62,16 @@ public class GameTests
     }
 
     [Fact]
+    public void PointerIsScaledFromTheDeviceScreen()
+    {
+        Screen.width = 1200;
+        Screen.height = 1920;
+        Assert.Contains("filled 1, newest (-250, 150) x5 0 | current (250, 150)", Play("press 225 1185", "press 975 1185"));
+        Assert.Contains("cursor (250, 150) 462.69x20 122.71", Play("press 600 1769"));
+        Assert.Contains("cursor (-9999, 0)", Play("press 600 1770"));
+    }
+
+    [Fact]
     public void CursorStretchesFromTheCurrentDotToThePointer()
     {
         Assert.Contains("cursor (-250, 150) 291.55x20 -30.96", Play("press 150 790", "press 400 640"));
@@ -87,6 +97,15 @@ public class GameTests
     {
         Assert.Contains("filled 5", Play("press 150 790", "press 650 790", "press 200 390", "press 400 990", "press 600 390", "press 150 790"));
         Assert.StartsWith("LEVEL 2 | IQ: 70 | dots 4 | lines 5 | filled 0 | current (-999, -999)", Play("release"));
+    }
+
+    [Fact]
+    public void LastLevelIsBuiltAgainWhenFinished()
+    {
+        Global.Level = 11;
+        Play("restart", "press 700 540", "press 700 240", "press 100 240", "press 100 540", "press 100 790", "press 400 1040",
+            "press 700 790", "press 700 540", "press 100 540", "press 700 790", "press 100 790");
+        Assert.StartsWith("LEVEL 11 | IQ: 115 | dots 7 | lines 10 | filled 0 | current (-999, -999)", Play("release", "release"));
     }
 
     [Fact]

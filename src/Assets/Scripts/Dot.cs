@@ -23,7 +23,7 @@ namespace Particles
 
         void Update()
         {
-            Vector2 currentPos = new Vector2(Input.mousePosition.x - 400, Input.mousePosition.y - 640);
+            Vector2 currentPos = new Vector2(Input.mousePosition.x * 800 / Screen.width - 400, Input.mousePosition.y * 1280 / Screen.height - 640);
             IsPressed = false;
             if (Input.GetMouseButton(0))
             {

@@ -61,9 +61,9 @@ namespace Particles
         {
             if ((Global.PositionCurrentDot != new Vector2(-999, -999)) & (Input.GetMouseButton(0)))
             {
-                if ((Input.mousePosition.y < 1180))
+                if ((Input.mousePosition.y * 1280 / Screen.height < 1180))
                 {
-                    Vector2 currentPos = new Vector2(Input.mousePosition.x - 400, Input.mousePosition.y - 640);
+                    Vector2 currentPos = new Vector2(Input.mousePosition.x * 800 / Screen.width - 400, Input.mousePosition.y * 1280 / Screen.height - 640);
                     float Distance = Vector2.Distance(currentPos, Global.PositionCurrentDot);
                     float Angle = Global.GetAngleFromPositionAndTarget(Global.PositionCurrentDot, currentPos);
                     RectTransformCursor.localPosition = new Vector3(Global.PositionCurrentDot.x, Global.PositionCurrentDot.y, 0);
@@ -84,7 +84,7 @@ namespace Particles
             }
             if (Global.AvailableCouples.Count == 0)
             {
-                Global.Level++;
+                Global.Level = Math.Min(Global.Level + 1, 11);
                 GenerateNewLevel();
             }
             TextLevel.text = "LEVEL " + Global.Level.ToString();
