@@ -115,18 +115,18 @@ namespace Particles
         {
             Global.AvailableCouples.Clear();
             Global.PositionCurrentDot = new Vector2(-999, -999);
-            var AllGameObjects = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Line(Clone)");
-            foreach (var obj in AllGameObjects)
+            var AllLines = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Line(Clone)");
+            foreach (var obj in AllLines)
             {
                 GameObject.DestroyImmediate(obj, true);
             }
-            var AllGameObjects2 = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "FilledLine(Clone)");
-            foreach (var obj in AllGameObjects2)
+            var AllFilledLines = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "FilledLine(Clone)");
+            foreach (var obj in AllFilledLines)
             {
                 GameObject.DestroyImmediate(obj, true);
             }
-            var AllGameObjects3 = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Dot(Clone)");
-            foreach (var obj in AllGameObjects3)
+            var AllDots = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Dot(Clone)");
+            foreach (var obj in AllDots)
             {
                 GameObject.DestroyImmediate(obj, true);
             }
