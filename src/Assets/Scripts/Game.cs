@@ -368,8 +368,8 @@ namespace Particles
                 GameObject Line = UnityEngine.GameObject.Instantiate(GameObjectLine, Vector3.zero, Quaternion.identity);
                 Line.transform.SetParent(GameObjectLines.transform, false);
                 Line.transform.localPosition = new Vector3(A.x, A.y, 0f);
-                float Angle = Global.GetAngleFromPositionAndTarget(A, new Vector2(B.x, B.y));
-                float Distance = Vector2.Distance(A, new Vector2(B.x, B.y));
+                float Angle = Global.GetAngleFromPositionAndTarget(A, B);
+                float Distance = Vector2.Distance(A, B);
                 Line.transform.localScale = new Vector2(Distance / 100, 1);
                 Line.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, Angle));
             }
