@@ -17,7 +17,7 @@ DontDestroyOnLoad(gameObject);
         admob.Admob.Instance().initAdmob(this.BannerId, this.InterstitialId);
         admob.Admob.Instance().loadInterstitial();
     }
-    catch (Exception ex)
+    catch (Exception)
     {
        
     }

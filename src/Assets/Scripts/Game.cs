@@ -49,7 +49,7 @@ namespace Particles
             {
                 AdManager.Instance.ShowBanner();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             
             }
@@ -103,7 +103,7 @@ namespace Particles
                 {
                     AdManager.Instance.ShowInterstitial();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
 
                 }
