@@ -143,6 +143,11 @@ namespace UnityEngine
             this.y = y;
         }
 
+        public static Vector2 right
+        {
+            get { return new Vector2(1, 0); }
+        }
+
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);

@@ -18,11 +18,11 @@ namespace Particles
             Vector2 Direction = (Target - Position);
             if (Position.y <= Target.y)
             {
-                Angle = Vector2.Angle(new Vector2(1, 0), Direction);
+                Angle = Vector2.Angle(Vector2.right, Direction);
             }
             else
             {
-                Angle = -Vector2.Angle(new Vector2(1, 0), Direction);
+                Angle = -Vector2.Angle(Vector2.right, Direction);
             }
             return Angle;
         }
